@@ -141,10 +141,11 @@ public class ButtonController : MonoBehaviour
 
     public void InfoClick()
     {
-        // An open info screen is toggled even when the checks below refuse the click.
+        // An open info screen is closed even when the checks below would refuse the click.
         if(Infoscreen.InfoShowing)
         {
             Infoscreen.InfoMain();
+            return;
         }
         // Settings buttons work only while waiting for a spin with player control and no
         // uncollected win.
