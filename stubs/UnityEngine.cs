@@ -74,7 +74,7 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) => _children[index];
-        public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
+        public IEnumerator GetEnumerator() => _children.GetEnumerator();
     }
 
     public struct Vector2
