@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts;
 using MathInitilize;
@@ -7,20 +8,20 @@ using UnityEngine.UI;
 public class Bonus : MonoBehaviour
 {
     #region Properties
-    public System.Collections.Generic.List<GameObject> Rounds;
+    public List<GameObject> Rounds;
     
     public GameObject Wall;
-    public System.Collections.Generic.List<Sprite> NextSprites;
-    public System.Collections.Generic.List<Sprite> WallSpriteAnim;
+    public List<Sprite> NextSprites;
+    public List<Sprite> WallSpriteAnim;
     public GameObject NextLevel;
 
     public GameObject ExplosionGO;
     public GameObject EndRoundGO;
     //------------------------------------FIRST ROUND---------------------------------
-    public System.Collections.Generic.List<GameObject> FirstRoundButtons;
-    public System.Collections.Generic.List<Sprite> FirstRoundButtonSprites;
-    public System.Collections.Generic.List<Sprite> PiramideLight;
-    public System.Collections.Generic.List<GameObject> SkyList;
+    public List<GameObject> FirstRoundButtons;
+    public List<Sprite> FirstRoundButtonSprites;
+    public List<Sprite> PiramideLight;
+    public List<GameObject> SkyList;
     private float _skyEndCoodX;
     private bool _explosion;
     private bool _endRound;
@@ -33,18 +34,18 @@ public class Bonus : MonoBehaviour
     //------------------------------------SECOND ROUND---------------------------------
     public Text SecondRoundCoofText;
     public Text SecondRoundWinText;
-    public System.Collections.Generic.List<GameObject> SecondRoundButtons;
-    public System.Collections.Generic.List<Sprite> SecondRoundSprites;
+    public List<GameObject> SecondRoundButtons;
+    public List<Sprite> SecondRoundSprites;
     public GameObject DustrTransformSecondRound;
-    public System.Collections.Generic.List<Sprite> DustTransformSecondRoundSprites;
+    public List<Sprite> DustTransformSecondRoundSprites;
     public GameObject SecondRoundAnim;
-    public System.Collections.Generic.List<Sprite> SecondRoundAnimSprites;
+    public List<Sprite> SecondRoundAnimSprites;
     public GameObject SecondRoundWinAnim;
     private GameObject _goStopAnim;
     public int WinNum = 0;
     //------------------------------------THIRD ROUND---------------------------------
-    public System.Collections.Generic.List<GameObject> FinalGO;
-    public System.Collections.Generic.List<Text> FinalTxt;
+    public List<GameObject> FinalGO;
+    public List<Text> FinalTxt;
     private int _coofWin;
     //--------------------------------------------------------------------------------
     #endregion
@@ -60,7 +61,7 @@ public class Bonus : MonoBehaviour
     private int _getMoneyStep;
     private int _moneyWin;
 
-    System.Collections.Generic.List<int> _clickedVases;
+    List<int> _clickedVases;
     private Vector2 _scale;
     private Transform _tmpParent;
     #endregion
@@ -112,7 +113,7 @@ public class Bonus : MonoBehaviour
 	            
                 EndFirstStep();
 	            _step = 0;
-	            _clickedVases = new System.Collections.Generic.List<int>();
+	            _clickedVases = new List<int>();
             }
             else                EndRoundGO.transform.localScale=new Vector3(EndRoundGO.transform.localScale.x+0.1f, EndRoundGO.transform.localScale.y+0.1f, EndRoundGO.transform.localScale.z+0.1f);
         }
@@ -277,7 +278,7 @@ public class Bonus : MonoBehaviour
             case 1:
 				EndFirstStep();
                 _step = 0;
-                _clickedVases = new System.Collections.Generic.List<int>();
+                _clickedVases = new List<int>();
                 // Only logged here; the values are read per pick in OpenWallSecond.
                 var betsWitWin = MathModule.SpinModel.WinModel.SecondStepBonus;
                 for (int i = 0; i < betsWitWin.Count; i++)
@@ -354,13 +355,13 @@ public class Bonus : MonoBehaviour
         _readyToClick = false;
         
         FirstRoundButtons[wallNum].GetComponent<Image>().sprite = PiramideLight[0];
-        StateController.SpriteAnimationController.StartAnimation(FirstRoundButtons[wallNum], new System.Collections.Generic.List<Sprite> { PiramideLight[0], FirstRoundButtonSprites[wallNum] },  0, false, true);
+        StateController.SpriteAnimationController.StartAnimation(FirstRoundButtons[wallNum], new List<Sprite> { PiramideLight[0], FirstRoundButtonSprites[wallNum] },  0, false, true);
         var child = FirstRoundButtons[wallNum].transform.GetChild(0).gameObject;
         var im = child.GetComponent<Image>();
         var spr = im.sprite;
         im.sprite = PiramideLight[0];
         child.SetActive(true);
-        StateController.SpriteAnimationController.StartAnimation(child, new System.Collections.Generic.List<Sprite> { PiramideLight[0], spr }, 0, false, true);
+        StateController.SpriteAnimationController.StartAnimation(child, new List<Sprite> { PiramideLight[0], spr }, 0, false, true);
         var child1 = FirstRoundButtons[wallNum].transform.GetChild(1).gameObject;
         child1.SetActive(true);
         child1.GetComponent<Image>().sprite = PiramideLight[0];
@@ -390,7 +391,7 @@ public class Bonus : MonoBehaviour
         // player pick again.
         _step++;
 
-        StateController.SpriteAnimationController.StartAnimation(SecondRoundButtons[wallNum], new System.Collections.Generic.List<Sprite> { SecondRoundSprites[wallNum], PiramideLight[0]},
+        StateController.SpriteAnimationController.StartAnimation(SecondRoundButtons[wallNum], new List<Sprite> { SecondRoundSprites[wallNum], PiramideLight[0]},
             0, false, true, 2);
         //зеленый фон от кнопки
         StateController.SpriteAnimationController.StopAnimation(SecondRoundWinAnim);
@@ -399,7 +400,7 @@ public class Bonus : MonoBehaviour
             SecondRoundButtons[wallNum].transform.position.x
             , SecondRoundWinAnim.transform.position.y, SecondRoundWinAnim.transform.position.z);
         SecondRoundWinAnim.GetComponent<Image>().sprite = PiramideLight[0];
-        var temp = new System.Collections.Generic.List<Sprite>(PiramideLight);
+        var temp = new List<Sprite>(PiramideLight);
         temp.Reverse();
         StateController.SpriteAnimationController.StartAnimation(SecondRoundWinAnim,temp, 1,
             false, false, 2);
