@@ -22,7 +22,7 @@ public class Bonus : MonoBehaviour
     public List<Sprite> FirstRoundButtonSprites;
     public List<Sprite> PiramideLight;
     public List<GameObject> SkyList;
-    private float _skyEndCoodX;
+    private float _skyEndCoordX;
     private bool _explosion;
     private bool _endRound;
 
@@ -56,7 +56,7 @@ public class Bonus : MonoBehaviour
     private int _step;
     private bool _readyToClick;
 
-    private bool _changeSizeNextLevl;
+    private bool _changeSizeNextLevel;
     private bool _gettingMoney;
     private int _getMoneyStep;
     private int _moneyWin;
@@ -67,7 +67,7 @@ public class Bonus : MonoBehaviour
     #endregion
     void Start()
 	{
-		    _skyEndCoodX=SkyList[0].transform.position.x;
+		    _skyEndCoordX=SkyList[0].transform.position.x;
 	    // Sprites are sorted by name so animation frames play in file-name order whatever the
 	    // inspector order.
 	    PiramideLight = PiramideLight.OrderBy(x => x.name).ToList();
@@ -126,7 +126,7 @@ public class Bonus : MonoBehaviour
 	        {
 	            SkyList[i].transform.position =
 	                new Vector2(SkyList[i].transform.position.x - 0.5f, SkyList[i].transform.position.y);
-	            if (SkyList[i].transform.position.x <= _skyEndCoodX)
+	            if (SkyList[i].transform.position.x <= _skyEndCoordX)
 	            {
 	                if (i == 0)
 	                {
@@ -196,7 +196,7 @@ public class Bonus : MonoBehaviour
     {
         Wall.SetActive(true);
         StateController.SpriteAnimationController.StartAnimation(Wall, WallSpriteAnim.GetRange(0, 9),3);
-	    if (_roundID != -1)				StateController.WaitController.Wait(1.5f, OpenWalltwo);
+	    if (_roundID != -1)				StateController.WaitController.Wait(1.5f, OpenWalls);
 		else
 		{
 			// The win block is moved under the bonus canvas so it draws above the rounds; its
@@ -240,7 +240,7 @@ public class Bonus : MonoBehaviour
 		});
 		// Runs at the same time as the upward move, not after it, so the walls open while the
 		// block slides away.
-		StateController.WaitController.Wait(0.5f, OpenWalltwo);
+		StateController.WaitController.Wait(0.5f, OpenWalls);
 	}
 
 	private void _changeParent()
@@ -249,7 +249,7 @@ public class Bonus : MonoBehaviour
 		StateController.WinAnimController.MainBlock.transform.GetChild(0).GetComponent<Text>().text = string.Empty;
 	}
 
-	void OpenWalltwo()
+	void OpenWalls()
     {
 
         // BonusStep must be set before BonusMath so the step data for this round is filled before
@@ -272,7 +272,7 @@ public class Bonus : MonoBehaviour
                 break;
             case 0:
                 _step = 0; //Нулевая попытка
-                _fristRound();
+                _firstRound();
 		
                 break;
             case 1:
@@ -280,10 +280,10 @@ public class Bonus : MonoBehaviour
                 _step = 0;
                 _clickedVases = new List<int>();
                 // Only logged here; the values are read per pick in OpenWallSecond.
-                var betsWitWin = MathModule.SpinModel.WinModel.SecondStepBonus;
-                for (int i = 0; i < betsWitWin.Count; i++)
+                var betsWithWin = MathModule.SpinModel.WinModel.SecondStepBonus;
+                for (int i = 0; i < betsWithWin.Count; i++)
                 {
-                    print(betsWitWin[i]);
+                    print(betsWithWin[i]);
                 }
                 _readyToClick = true;
                 break;
@@ -314,7 +314,7 @@ public class Bonus : MonoBehaviour
         _gettingMoney = true;
     }
     //первая игра
-    private void _fristRound()
+    private void _firstRound()
     {
         var vases = MathModule.SpinModel.WinModel.FirstStepBonus;
         print("READY 1st ROUND");
@@ -334,7 +334,7 @@ public class Bonus : MonoBehaviour
 
         NextLevel.GetComponent<Image>().sprite = NextSprites[0];
         StateController.SpriteAnimationController.StartAnimation(NextLevel, NextSprites, 2);
-        // Moves to the next round index before the walls close, so OpenWalltwo opens that round.
+        // Moves to the next round index before the walls close, so OpenWalls opens that round.
         _roundID++;
         StateController.WaitController.Wait(1.5f, CloseWalls);
     }
