@@ -316,7 +316,6 @@ public class Bonus : MonoBehaviour
     //первая игра
     private void _firstRound()
     {
-        var vases = MathModule.SpinModel.WinModel.FirstStepBonus;
         print("READY 1st ROUND");
         _readyToClick = true;
 
@@ -407,7 +406,7 @@ public class Bonus : MonoBehaviour
         _moneyWin = MathModule.SpinModel.WinModel.SecondStepBonus[wallNum]*_coofWin;
         // Fixed step of 50 per fixed frame, unlike the final round which splits the prize into 50
         // parts.
-        _getMoneyStep = 5*10;
+        _getMoneyStep = 50;
           _gettingMoney = true;
 
 
